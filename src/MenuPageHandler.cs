@@ -129,6 +129,7 @@ public class MenuPageHandler : MonoBehaviour
 		SetSocialButtonVisibility();
 		SetUnlockButtonVisibility();
         checkForSoundButtons();
+        CheckSignInState();
 	}
 
 	void Update()

@@ -26,7 +26,7 @@ public class MyAdsManager : MonoBehaviour
     /// <summary>
     /// Holds the PlayerPrefs key name for the discount purchase, not the purchase state itself.
     /// </summary>
-    public static string IsDiscPurhcased;
+    public static string IsDiscPurhcased = "UOTT_DiscountPurchased";
     public static bool Is_OnlyOnce;
 	
 	public MyAdsManager()
@@ -394,6 +394,7 @@ public class MyAdsManager : MonoBehaviour
 	{
 
         if (!AdsManager.Instance) { return; }
+        AdsManager.Instance.ShowPromoPopup(Description);
     }
 
 	public void Add_Coins(int _coins)
