@@ -10,8 +10,8 @@ public class PlayGameServicesHandler : MonoBehaviour
 	public static event Action<bool> PlayGamesSignInEvent;
 
 	public bool IsSignedIn { get; private set; }
-	public readonly HashSet<int> Achievements = new HashSet<int>();
-	public long BestScore { get; private set; }
+	readonly HashSet<int> achievements = new HashSet<int>();
+	long bestScore;
 
 	void Awake()
 	{
@@ -28,22 +28,22 @@ public class PlayGameServicesHandler : MonoBehaviour
 
 	public void UnlockAchievement(int id)
 	{
-		if (Achievements.Add(id)) Console.WriteLine("[Play Games] achievement unlocked: " + id);
+		if (achievements.Add(id)) Console.WriteLine("[Play Games] achievement unlocked: " + id);
 	}
 
 	public void ShowAcheivements()
 	{
-		Console.WriteLine("[Play Games] achievements: " + string.Join(", ", Achievements));
+		Console.WriteLine("[Play Games] achievements: " + string.Join(", ", achievements));
 	}
 
 	public void PushScoreToLeaderBoard(long score, string leaderboardId)
 	{
-		BestScore = Math.Max(BestScore, score);
+		bestScore = Math.Max(bestScore, score);
 		Console.WriteLine("[Play Games] score submitted: " + score);
 	}
 
 	public void ShowLeaderBoard(string leaderboardId)
 	{
-		Console.WriteLine("[Play Games] leaderboard, best score " + BestScore);
+		Console.WriteLine("[Play Games] leaderboard, best score " + bestScore);
 	}
 }

@@ -247,6 +247,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Play Games] leaderboard", output.ToString());
 		Assert.Contains("[Play Games] achievements", output.ToString());
 		StartLevel();
+		Assert.Contains("[Play Games] achievement unlocked: 0", output.ToString());
 		Tap("Pause");
 		Tap("Back", 6);
 		Assert.Equal("Sign Out", TextOf("SignInText"));
