@@ -2,6 +2,7 @@
 // swipes and the truck's contacts, and prints the screen as text. It holds no game rule.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -123,7 +124,7 @@ public static class GameHost
 				yield return go;
 	}
 
-	/// <summary>The scene, state, coins, music, active pages, buttons and every visible text.</summary>
+	/// <summary>The scene, state, coins, music, active pages, buttons, marks and every visible text.</summary>
 	public static string Screen()
 	{
 		List<GameObject> shown = Objects().Where(go => go.activeInHierarchy).ToList();
@@ -133,9 +134,29 @@ public static class GameHost
 			+ " | volume " + AudioListener.volume);
 		sb.AppendLine("pages: " + string.Join(" ", shown.Where(Scenes.pages.Contains).Select(p => p.name)));
 		sb.AppendLine("buttons: " + string.Join(" ", shown.Where(go => go.GetComponent<Button>()).Select(go => go.name)));
+		sb.AppendLine("marks: " + string.Join(" ", shown.Select(Mark).Where(mark => mark != null)));
 		foreach (GameObject go in shown)
 			foreach (Text text in go.GetComponents<Text>())
 				if (text.enabled && text.text != "") sb.AppendLine("  " + go.name + ": " + text.text.Replace("\n", " "));
 		return sb.ToString();
+	}
+
+	/// <summary>
+	/// What a player sees marked, by name: the highlighted daily-bonus day, the truck's lock, each
+	/// locked level tile, and the first-time hints while they show, with their fade.
+	/// </summary>
+	static string Mark(GameObject go)
+	{
+		LevelDetails tile = go.GetComponent<LevelDetails>();
+		CanvasGroup hint = go.name.EndsWith("Hint") ? go.GetComponent<CanvasGroup>() : null;
+		if (go.name == "Today")
+			return go.transform.parent.name;
+		if (go.name == "obj_lock")
+			return go.name;
+		if (tile && go.GetComponent<Image>().sprite == tile._lockImg)
+			return go.name + "(locked)";
+		if (hint && hint.alpha > 0)
+			return go.name + "(alpha " + hint.alpha.ToString("0.##", CultureInfo.InvariantCulture) + ")";
+		return null;
 	}
 }

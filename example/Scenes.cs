@@ -24,6 +24,16 @@ public static class Scenes
 		{ "btn_UnlockVehicles_Store", "Trucks" }, { "btn_UnlockAll", "All" }
 	};
 
+	// Where a script's text sits on a button, the button's name; a page without that button leaves
+	// the text unassigned.
+	static readonly Dictionary<string, string> buttonOfText = new Dictionary<string, string>
+	{
+		{ "txt_VideoCount", "VideoPurchase" }, { "txt_TruckCost", "BuyTruck" }, { "txt_VideoCoins", "FreeVideo" },
+		{ "txt_UnlockLevels", "Levels" }, { "txt_UpgradeComplete", "Trucks" }, { "txt_UnlockAll", "All" },
+		{ "txt_Buy1", "Buy1" }, { "txt_Buy2", "Buy2" }, { "txt_Buy3", "Buy3" }, { "txt_Buy4", "Buy4" }, { "txt_Buy5", "Buy5" },
+		{ "txt_Coin1", "Buy1" }, { "txt_Coin2", "Buy2" }, { "txt_Coin3", "Buy3" }, { "txt_Coin4", "Buy4" }, { "txt_Coin5", "Buy5" }
+	};
+
 	static readonly string[] ordinals = { "1st", "2nd", "3rd", "4th", "5th" };
 
 	static int TruckFor(int level) { return (level + 2) / 3; }
@@ -56,8 +66,7 @@ public static class Scenes
 		menu.obj_PlusButton = Buttons(coinBar, "CoinShop")[0];
 
 		menu.obj_Menu = Page("Menu", canvas, typeof(MenuAnimationHandler));
-		Buttons(menu.obj_Menu, "Play", "Settings", "Store", "SignIn", "LB", "Ach", "FreeCash", "MoreGames", "Rate");
-		menu.txt_SignInText = Txt("SignInText", menu.obj_Menu);
+		menu.txt_SignInText = Txt("SignInText", Buttons(menu.obj_Menu, "Play", "Settings", "Store", "SignIn", "LB", "Ach", "FreeCash", "MoreGames", "Rate")[3]);
 
 		menu.obj_LevelSelection = Page("LevelSelection", canvas, typeof(LevelSelectionAnimationHandler));
 		menu.obj_PlayBtn = Buttons(menu.obj_LevelSelection, "Play", "Back", "UnlockLevels", "FreeCash", "MoreGames")[0];
@@ -99,8 +108,7 @@ public static class Scenes
 		Buttons(menu.obj_FreeCashPage, "FreeCashLike", "FreeCashInsta", "FreeCashTweet", "FreeCashYoutube", "FreeCashVideo", "FreeCash", "MoreGames", "Back");
 
 		menu.obj_Settings = Page("Settings", canvas, typeof(LevelSelectionAnimationHandler));
-		Buttons(menu.obj_Settings, "Sounds", "Promo", "FreeCash", "MoreGames", "Back");
-		menu.txt_SoundsText = Txt("SoundsText", menu.obj_Settings);
+		menu.txt_SoundsText = Txt("SoundsText", Buttons(menu.obj_Settings, "Sounds", "Promo", "FreeCash", "MoreGames", "Back")[0]);
 		menu.Img_Sound = Ui("SoundIcon", menu.obj_Settings, typeof(Image)).GetComponent<Image>();
 
 		menu.obj_Rate1 = Page("Rate1", canvas, typeof(LevelSelectionAnimationHandler));
@@ -132,8 +140,7 @@ public static class Scenes
 		ui.obj_AccIns = hints[0]; ui.obj_BreakIns = hints[1]; ui.obj_LeftIns = hints[2]; ui.obj_RightIns = hints[3]; ui.obj_TimerIns = hints[4];
 
 		ui.obj_Pause = Page("Pause", canvas, typeof(LevelSelectionAnimationHandler));
-		Buttons(ui.obj_Pause, "Resume", "Sounds", "Retry", "Back", "FreeCash", "MoreGames");
-		ui.txt_SoundsText = Txt("SoundsText", ui.obj_Pause);
+		ui.txt_SoundsText = Txt("SoundsText", Buttons(ui.obj_Pause, "Resume", "Sounds", "Retry", "Back", "FreeCash", "MoreGames")[1]);
 		ui.Img_Sound = Ui("SoundIcon", ui.obj_Pause, typeof(Image)).GetComponent<Image>();
 
 		ui.obj_LevelComplete = Page("LevelComplete", canvas, typeof(LevelCompleteAnimationHandler));
@@ -252,7 +259,8 @@ public static class Scenes
 
 	/// <summary>
 	/// Fills the serialized fields still unassigned: a GameObject or component becomes the page's
-	/// button it stands for, else a new child named after the field; art and sound get blank
+	/// button it stands for, a button's text a new child of that button, else a new child named
+	/// after the field (a text whose button the page lacks stays unassigned); art and sound get blank
 	/// placeholders, arrays stay empty, [Serializable] classes are made and filled in turn. Fields
 	/// marked HideInInspector stay as the scripts leave them.
 	/// </summary>
@@ -276,6 +284,12 @@ public static class Scenes
 			else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject go = buttonOfField.TryGetValue(f.Name, out string button) ? GameHost.Tree(owner).FirstOrDefault(x => x.name == button) : null;
+				if (buttonOfText.TryGetValue(f.Name, out string onButton))
+				{
+					GameObject parent = GameHost.Tree(owner).FirstOrDefault(x => x.name == onButton);
+					if (!parent) continue;
+					go = Ui(f.Name, parent);
+				}
 				go = go ?? Ui(f.Name, owner);
 				value = t == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(t) ? go.transform : go.AddComponent(t);
 			}

@@ -30,7 +30,7 @@ public class JobTests : GameTest
 		Assert.False(PageShown("DailyBonus"));
 		Wait(3);
 		Assert.True(PageShown("DailyBonus"));
-		Assert.True(Find("Day1").transform.GetChild(0).gameObject.activeSelf);
+		Assert.Contains("\nmarks: Day1\n", Screen);
 		Tap("Claim");
 		Assert.Equal(600, StaticVariables.iTotalCoins);
 		Assert.False(PageShown("DailyBonus"));
@@ -275,7 +275,7 @@ public class JobTests : GameTest
 		Assert.StartsWith("== UpHillTheme | state GamePlay | coins 100 | music GamePlayMusic", Screen);
 		Assert.Equal("Level 1", TextOf("LevelNo"));
 		Assert.Equal("Truck1", UnityEngine.Object.FindObjectOfType<TruckController>().name);
-		Assert.True(Shown("AccelerateHint"));
+		Assert.Contains("AccelerateHint(alpha 1)", Screen);
 		Wait(5);
 		Assert.Equal(0f, Find("AccelerateHint").GetComponent<CanvasGroup>().alpha);
 		Assert.True(PlayerPrefs.HasKey("INS_SHOW"));

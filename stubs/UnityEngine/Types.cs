@@ -2,6 +2,7 @@
 // attributes and the Android bridge; only what the game and the host call.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -49,15 +50,43 @@ namespace UnityEngine
 	}
 
 	/// <summary>Kept in memory for the run, as the phone keeps them between launches.</summary>
+	/// <summary>
+	/// Kept in memory; once KeepIn names a file, also in that file, as the phone keeps them between
+	/// launches: one line a key, "int" or "string", the key and the value, separated by tabs.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		static string file;
 		public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
+		public static void SetInt(string key, int value) { Set(key, value); }
 		public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void SetString(string key, string value) { prefs[key] = value; }
+		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteAll() { prefs.Clear(); }
+		public static void DeleteAll() { prefs.Clear(); Save(); }
+
+		/// <summary>Reads the prefs from that file, if there is one, and writes them there on each change.</summary>
+		public static void KeepIn(string path)
+		{
+			file = path;
+			prefs.Clear();
+			if (!File.Exists(path)) return;
+			foreach (string[] line in File.ReadAllLines(path).Select(l => l.Split('\t', 3)))
+				prefs[line[1]] = line[0] == "int" ? (object)int.Parse(line[2]) : line[2];
+		}
+
+		static void Set(string key, object value)
+		{
+			if (prefs.TryGetValue(key, out object old) && old.Equals(value)) return;
+			prefs[key] = value;
+			Save();
+		}
+
+		static void Save()
+		{
+			if (file != null)
+				File.WriteAllLines(file, prefs.Select(p => (p.Value is int ? "int" : "string") + "\t" + p.Key + "\t" + p.Value));
+		}
 	}
 
 	public static class Debug
