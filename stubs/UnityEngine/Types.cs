@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	}
 
-	/// <summary>Kept in memory for the run, as the phone keeps them between launches.</summary>
 	/// <summary>
 	/// Kept in memory; once KeepIn names a file, also in that file, as the phone keeps them between
 	/// launches: one line a key, "int" or "string", the key and the value, separated by tabs.
