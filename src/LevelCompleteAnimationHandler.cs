@@ -88,8 +88,7 @@ public class LevelCompleteAnimationHandler : MonoBehaviour {
 			yield return new WaitForSeconds(0.15f);
 		}
 
-        // Passing int from/to values makes iTween call UpdateRewards with an int, so the
-        // callback's parameter type must stay int.
+        // iTween calls UpdateRewards with a float, even for int from/to values.
         iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", rewardVal, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic, "onupdate", "UpdateRewards", "onupdatetarget", this.gameObject));
         yield return new WaitForSeconds(0.35f);
 
@@ -135,9 +134,9 @@ public class LevelCompleteAnimationHandler : MonoBehaviour {
     /// iTween calls this by name through "onupdate", so renaming it stops the count-up without a
     /// compile error.
     /// </summary>
-    public void UpdateRewards(int val)
+    public void UpdateRewards(float val)
     {
-        txt_RewardVal.text = "" + val;
+        txt_RewardVal.text = "" + (int)val;
     }
 
 	public void UpdateBGCanvas(float val)

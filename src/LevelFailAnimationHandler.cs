@@ -141,8 +141,8 @@ public class LevelFailAnimationHandler : MonoBehaviour
         obj_UnlockAllLevels.SetActive(false);
     }
 
-    public void UpdateRewards(int val)
+    public void UpdateRewards(float val)
     {
-        txt_RewardVal.text = "" + val;
+        txt_RewardVal.text = "" + (int)val;
     }
 }

@@ -74,7 +74,7 @@ public class MenuAnimationHandler : MonoBehaviour
     {
         foreach (GameObject obj in obj_ScalingButtons)
         {
-            iTween.ScaleTo(obj, iTween.Hash("scale", Vector3.one, "easetype", iTween.EaseType.easeOutBack, "time", 0.1f, "islocal", true));
+            iTween.ScaleTo(obj, iTween.Hash("scale", Vector3.zero, "easetype", iTween.EaseType.easeOutBack, "time", 0.1f, "islocal", true));
             yield return new WaitForSeconds(0.05f);
         }
         iTween.MoveTo(obj_Play, iTween.Hash("x", obj_Play.GetComponent<RectTransform>().localPosition.x + 376, "time", 0.15f, "easetype", iTween.EaseType.easeOutCubic, "islocal", true));

@@ -81,6 +81,10 @@ public class MenuPageHandler : MonoBehaviour
     /// the truck page.
     /// </summary>
     int RequiredTruck = -1;
+    /// <summary>
+    /// Counts the menu's openings and closings, so the popup check sees whether the menu was left.
+    /// </summary>
+    int iMenuVisit;
 
 	void Awake()
     {
@@ -635,9 +639,9 @@ public class MenuPageHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The daily bonus is checked three seconds after the menu opens and takes priority over the
-	/// discount popup. At most one of the two is shown, and the check repeats every time the menu
-	/// is shown.
+	/// The daily bonus is checked three seconds after the menu opens, if it is still open, and
+	/// takes priority over the discount popup. At most one of the two is shown, and the check
+	/// repeats every time the menu is shown.
 	/// </summary>
 	IEnumerator ShowMenuPage(float delay = 0f)
 	{
@@ -647,7 +651,9 @@ public class MenuPageHandler : MonoBehaviour
 		obj_Menu.SetActive (true);
 		StartCoroutine(obj_Menu.GetComponent<MenuAnimationHandler>().EntryAnimation());
 		SetSocialButtonVisibility ();
+		int visit = ++iMenuVisit;
         yield return new WaitForSeconds(3);
+        if (visit != iMenuVisit) yield break;
         if (DailyBonusScript.isDailyBonusAvaliable && DailyBonusScript.i_DailyBonusClaimedState == 0)
         {
             StartCoroutine(ShowDailyBonusPage());
@@ -659,6 +665,7 @@ public class MenuPageHandler : MonoBehaviour
 
 	IEnumerator CloseMenuPage(float delay = 0f)
 	{
+		iMenuVisit++;
 		yield return new WaitForSeconds (delay);
 		StartCoroutine(obj_Menu.GetComponent<MenuAnimationHandler>().ExitAnimation());
 	}

@@ -41,6 +41,11 @@ public class MyAdsManager : MonoBehaviour
         PlayGameServicesHandler.PlayGamesSignInEvent += AuthenticationResponse;
 	}
 
+	void OnDestroy()
+	{
+		PlayGameServicesHandler.PlayGamesSignInEvent -= AuthenticationResponse;
+	}
+
 	void Start ()
 	{
 	}
@@ -473,13 +478,13 @@ public bool Check_DiscountPopUp()
         // Once the key named by IsDiscPurhcased exists, the offer is never shown again.
         if (!Is_OnlyOnce && !PlayerPrefs.HasKey(IsDiscPurhcased))
         {
-            Is_OnlyOnce = false;
+            Is_OnlyOnce = true;
 
             if (AdsManager.Instance)
             {
-                // The stored flag flips on every call and persists across sessions, so the offer
-                // shows every other check. Starting from no value (0), calls return false, true,
-                // false, true.
+                // The stored flag flips on the first call of each session and persists, so the offer
+                // shows every other session. Starting from no value (0), sessions return false, true,
+                // false, true; later calls in a session return false.
                 if (PlayerPrefs.GetInt("ISNEED_DISC") == 1)
                 {
                     PlayerPrefs.SetInt("ISNEED_DISC", 0);

@@ -185,7 +185,8 @@ public class TruckController : MonoBehaviour
             StaticVariables.mGameState = eGAMESTATE.GamePlay;
 
             // Turns back on the follow camera that SetCameraPoint disabled.
-            obj_VehicleCamera.GetComponent<RCC_Camera>().enabled = true;
+            if (obj_VehicleCamera)
+                obj_VehicleCamera.GetComponent<RCC_Camera>().enabled = true;
             isInsideParkingTrigger = false;   
             foreach (Rigidbody eachRigidBody in _truckRigidBody)
             {

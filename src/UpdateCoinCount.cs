@@ -5,11 +5,11 @@ public class UpdateCoinCount : MonoBehaviour
 {
 	public Text _CoinText ;
 	/// <summary>
-	/// Starting at -1 makes the first Update write the text, unless the total is also -1.
+	/// Awake writes the starting total; Update rewrites it when the total changes.
 	/// </summary>
 	private int currentCoinVal = -1 ;
 
-	void OnAwake()
+	void Awake()
 	{
 		currentCoinVal = StaticVariables.iTotalCoins ;
 		_CoinText.text = ""+ currentCoinVal ;

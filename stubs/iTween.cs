@@ -1,5 +1,6 @@
 // Stand-in for the iTween tweening plug-in: MoveTo, ScaleTo and ValueTo as components that reach
-// their exact end values and then remove themselves. Easing is linear.
+// their exact end values and then remove themselves. Easing is linear. ValueTo's onupdate gets a
+// float, even for int from/to values.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -76,8 +77,7 @@ public class iTween : MonoBehaviour
 		else if (args.Contains("onupdate"))
 		{
 			GameObject target = args.Contains("onupdatetarget") ? (GameObject)args["onupdatetarget"] : gameObject;
-			object sent = args["from"] is int ? (object)(int)Math.Round(value.x) : value.x;
-			target.SendMessage((string)args["onupdate"], sent);
+			target.SendMessage((string)args["onupdate"], value.x);
 		}
 		if (t >= 1f) Destroy(this);
 	}

@@ -27,6 +27,11 @@ public class JobTests : GameTest
 	{
 		GameHost.Launch();
 		Wait(2.5f);
+		Tap("Play", 4);
+		Assert.False(PageShown("DailyBonus"));
+		Assert.Equal(eGAMESTATE.LevelSelection, State);
+		GameHost.Launch();
+		Wait(2.5f);
 		Assert.False(PageShown("DailyBonus"));
 		Wait(3);
 		Assert.True(PageShown("DailyBonus"));
@@ -210,8 +215,7 @@ public class JobTests : GameTest
 	{
 		Launch();
 		Assert.False(PageShown("Discount"));
-		Tap("Settings");
-		Tap("Back", 5);
+		Launch();
 		Assert.True(PageShown("Discount"));
 		Assert.Equal("Buy", TextOf("DiscountNewCost"));
 		Tap("DiscountCancel");
@@ -219,8 +223,9 @@ public class JobTests : GameTest
 		Tap("Settings");
 		Tap("Back", 5);
 		Assert.False(PageShown("Discount"));
-		Tap("Settings");
-		Tap("Back", 5);
+		Launch();
+		Assert.False(PageShown("Discount"));
+		Launch();
 		Tap("Discount", 0.1f);
 		Assert.True(PageShown("Discount"));
 		Purchaser.Instance.OnPurchasePaid(8);
@@ -230,8 +235,7 @@ public class JobTests : GameTest
 		Assert.Equal("11111", StaticVariables.strUnlockedVehicles);
 		for (int i = 0; i < 2; i++)
 		{
-			Tap("Settings");
-			Tap("Back", 5);
+			Launch();
 			Assert.False(PageShown("Discount"));
 		}
 	}

@@ -105,6 +105,7 @@ namespace UnityEngine
 				coroutines.RemoveAll(co => co.owner == mb);
 				invokes.RemoveAll(i => i.owner == mb);
 				if (mb.isOn) { mb.isOn = false; Send(mb, "OnDisable"); }
+				Send(mb, "OnDestroy");
 			}
 		}
 
@@ -122,6 +123,7 @@ namespace UnityEngine
 			if (m == null) return;
 			try { m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null); }
 			catch (TargetInvocationException e) { Console.Error.WriteLine("Exception in " + type.Name + "." + name + ": " + e.InnerException); }
+			catch (ArgumentException e) { Console.Error.WriteLine("Failed to call " + type.Name + "." + name + ": " + e.Message); }
 		}
 	}
 
