@@ -123,7 +123,6 @@ namespace UnityEngine
 			if (m == null) return;
 			try { m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null); }
 			catch (TargetInvocationException e) { Console.Error.WriteLine("Exception in " + type.Name + "." + name + ": " + e.InnerException); }
-			catch (ArgumentException e) { Console.Error.WriteLine("Failed to call " + type.Name + "." + name + ": " + e.Message); }
 		}
 	}
 
