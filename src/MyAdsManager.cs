@@ -24,14 +24,10 @@ public class MyAdsManager : MonoBehaviour
 	public eProfile Profile;
 
     /// <summary>
-    /// Holds the PlayerPrefs key name for the discount purchase, not the purchase state itself.
+    /// The PlayerPrefs key that is set once the discount is bought.
     /// </summary>
-    public static string IsDiscPurhcased = "UOTT_DiscountPurchased";
+    public static string strDiscountPurchased = "UOTT_DiscountPurchased";
     public static bool Is_OnlyOnce;
-	
-	public MyAdsManager()
-	{
-	}
 
 	void Awake()
 	{
@@ -258,7 +254,7 @@ public class MyAdsManager : MonoBehaviour
         // Check_DiscountPopUp always returns false because the key exists.
         if (_inAppId == (AdsManager.Instance.productIds.Length-1))
         {
-            PlayerPrefs.SetString(IsDiscPurhcased, "true");
+            PlayerPrefs.SetString(strDiscountPurchased, "true");
         }
 
         ExternalInterfaceHandler.Instance.OnReturn(eBUTTON_CALL_STATE.None, string.Empty);
@@ -475,8 +471,8 @@ public bool Check_DiscountPopUp()
     {
         Debug.Log("VAL ::" + PlayerPrefs.GetInt("ISNEED_DISC"));
 
-        // Once the key named by IsDiscPurhcased exists, the offer is never shown again.
-        if (!Is_OnlyOnce && !PlayerPrefs.HasKey(IsDiscPurhcased))
+        // Once the key named by strDiscountPurchased exists, the offer is never shown again.
+        if (!Is_OnlyOnce && !PlayerPrefs.HasKey(strDiscountPurchased))
         {
             Is_OnlyOnce = true;
 
