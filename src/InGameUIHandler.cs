@@ -38,7 +38,7 @@ public class InGameUIHandler : MonoBehaviour
     public GameObject obj_TimerIns;
 
     bool isInsAvaliable = false;
-    int isResumed = 3;
+    int iResumesLeft = 3;
     void OnEnable()
     {
         // The static instance is set while enabled and cleared when disabled, so other scripts
@@ -277,12 +277,12 @@ public class InGameUIHandler : MonoBehaviour
         // level.
         if (trans_RecreationPoint != null || isTimer)
         {
-            // isResumed starts at 3, so at most three continues are offered per scene load; once
+            // iResumesLeft starts at 3, so at most three continues are offered per scene load; once
             // spent, any further fail goes straight to the fail page.
-            if (isResumed > 0)
+            if (iResumesLeft > 0)
             {
 
-                isResumed--;
+                iResumesLeft--;
 
                 // Stored so OnWatchVideoSuccess, which runs later from the video callback, knows
                 // whether to move the truck back or add time.
