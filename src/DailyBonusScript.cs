@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 public class DailyBonusScript : MonoBehaviour {
-    private static string _dailyBonusStrin = "CheckDailyBonus";
+    private static string _dailyBonusDate = "CheckDailyBonus";
     public static string _dailyBonusDaysCount = "CheckDailyBonusDays";
     private static string _dailyBonusClaimed = "IsDailyBonusClaimed";
     public static bool isDailyBonusAvaliable = false;
@@ -19,23 +19,23 @@ public class DailyBonusScript : MonoBehaviour {
 
     private void Awake() {
 
-        if (!PlayerPrefs.HasKey(_dailyBonusStrin)) {  //if user has no daily bonus date -> default setup
+        if (!PlayerPrefs.HasKey(_dailyBonusDate)) {  //if user has no daily bonus date -> default setup
             isDailyBonusAvaliable = true;
-            PlayerPrefs.SetString(_dailyBonusStrin, DateTime.Today.ToString());
+            PlayerPrefs.SetString(_dailyBonusDate, DateTime.Today.ToString());
             PlayerPrefs.SetInt(_dailyBonusDaysCount, 1);
             i_DailyBonusClaimedState = 0;
         } else {
             DateTime dateNow = DateTime.Today;
             // The date is written and parsed with the current culture's default format, so both
             // must agree.
-            DateTime oldDate = DateTime.Parse(PlayerPrefs.GetString(_dailyBonusStrin));
+            DateTime oldDate = DateTime.Parse(PlayerPrefs.GetString(_dailyBonusDate));
             TimeSpan difference = dateNow - oldDate;
-            int iDifference = PlayerPrefs.GetInt(_dailyBonusDaysCount);
+            int iDaysCount = PlayerPrefs.GetInt(_dailyBonusDaysCount);
 
             // Only a gap of exactly one day after a claimed bonus extends the streak; an unclaimed
             // day falls through to the reset branch.
             if (difference.TotalDays == 1 && i_DailyBonusClaimedState == 1) {    //if user come back next day (+1) - extend the streak
-                iDifference++;
+                iDaysCount++;
                 isDailyBonusAvaliable = true;
                 i_DailyBonusClaimedState = 0;
             } else if (difference.TotalDays <= 0) {  //user come back immedietly
@@ -46,14 +46,14 @@ public class DailyBonusScript : MonoBehaviour {
                 }
             } else {            //otherwise reset the streak to the first day
                 i_DailyBonusClaimedState = 0;
-                iDifference = 1;
+                iDaysCount = 1;
                 isDailyBonusAvaliable = true;
             }
 
             // The visit date is rewritten on every launch, so the gap is always measured from the
             // last visit.
-            PlayerPrefs.SetString(_dailyBonusStrin,  dateNow.ToString()); // -> update last visit date
-            PlayerPrefs.SetInt(_dailyBonusDaysCount, iDifference);
+            PlayerPrefs.SetString(_dailyBonusDate,  dateNow.ToString()); // -> update last visit date
+            PlayerPrefs.SetInt(_dailyBonusDaysCount, iDaysCount);
         }
     }
 }

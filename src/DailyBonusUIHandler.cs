@@ -62,7 +62,7 @@ public class DailyBonusUIHandler : MonoBehaviour
         if (_ClaimBonusTimer)
         {
             int i_coins = 0;
-            switch ((iCount + 1))
+            switch (iCount + 1)
             {
                 // These amounts must match the table in CheckDailyBonus.
                 case 1: i_coins += 500; break;
