@@ -1,4 +1,4 @@
-// The rules the jobs rest on, with their branches, played through the host.
+// The rules the game's play rests on, with their branches, played through the host.
 using System;
 using UnityEngine;
 using Xunit;

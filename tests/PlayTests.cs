@@ -1,4 +1,4 @@
-// One test for each job of the design, played through the host.
+// One test for each thing the game does for a player, played through the host.
 using System;
 using System.Linq;
 using Fabric.Answers.Internal;
@@ -6,10 +6,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
 	[Fact]
-	public void Job01_LaunchShowsLoadingThenTheMenu()
+	public void LaunchShowsLoadingThenTheMenu()
 	{
 		GameHost.Launch();
 		Assert.StartsWith("== LoadingPage", Screen);
@@ -23,7 +23,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_DailyBonusPopsUpAndClaimPaysTheDay()
+	public void DailyBonusPopsUpAndClaimPaysTheDay()
 	{
 		GameHost.Launch();
 		Wait(2.5f);
@@ -43,7 +43,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_LevelSelectionSwipesThroughLevels()
+	public void LevelSelectionSwipesThroughLevels()
 	{
 		Launch();
 		Tap("Play");
@@ -66,7 +66,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_TruckSelectionShowsEachTruckAndItsWayToUnlock()
+	public void TruckSelectionShowsEachTruckAndItsWayToUnlock()
 	{
 		Launch();
 		ToTrucks();
@@ -91,7 +91,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_TrucksUnlockWithCoinsSharingAndPurchase()
+	public void TrucksUnlockWithCoinsSharingAndPurchase()
 	{
 		StaticVariables.iTotalCoins = 6000;
 		Launch();
@@ -113,7 +113,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_CoinShopOpensFromAPageAndGoesBackToIt()
+	public void CoinShopOpensFromAPageAndGoesBackToIt()
 	{
 		Launch();
 		Tap("Play");
@@ -131,7 +131,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_StoreSellsLevelsAndTrucks()
+	public void StoreSellsLevelsAndTrucks()
 	{
 		Launch();
 		Tap("Store");
@@ -153,7 +153,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_FreeCashPagePaysForTheSocialPagesAndVideo()
+	public void FreeCashPagePaysForTheSocialPagesAndVideo()
 	{
 		Launch();
 		ToTrucks();
@@ -170,7 +170,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_SettingsTurnTheSoundOff()
+	public void SettingsTurnTheSoundOff()
 	{
 		Launch();
 		Tap("Settings");
@@ -189,7 +189,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_RatePopupsRateOnceAndHideTheButton()
+	public void RatePopupsRateOnceAndHideTheButton()
 	{
 		Launch();
 		Tap("Rate");
@@ -211,7 +211,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_DiscountPopupAlternatesUntilBought()
+	public void DiscountPopupAlternatesUntilBought()
 	{
 		Launch();
 		Assert.False(PageShown("Discount"));
@@ -241,7 +241,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_PlayGamesSignInLeaderboardAndAchievements()
+	public void PlayGamesSignInLeaderboardAndAchievements()
 	{
 		Launch();
 		Tap("SignIn", 0.1f);
@@ -260,7 +260,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_FreeCoinsVideoAndMoreGames()
+	public void FreeCoinsVideoAndMoreGames()
 	{
 		Launch();
 		Tap("FreeCash", 0.1f);
@@ -272,7 +272,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_PlayALevelToItsEnd()
+	public void PlayALevelToItsEnd()
 	{
 		Launch();
 		StartLevel();
@@ -299,7 +299,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_LevelCompletePageButtons()
+	public void LevelCompletePageButtons()
 	{
 		Launch();
 		StartLevel();
@@ -325,7 +325,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_CrashOffersAContinueFromTheResetPoint()
+	public void CrashOffersAContinueFromTheResetPoint()
 	{
 		Launch();
 		StartLevel();
@@ -344,7 +344,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_TimeOutOffersThirtySeconds()
+	public void TimeOutOffersThirtySeconds()
 	{
 		Launch();
 		StartLevel();
@@ -357,7 +357,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_LevelFailPage()
+	public void LevelFailPage()
 	{
 		Launch();
 		StartLevel();
@@ -375,7 +375,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_PauseAndResume()
+	public void PauseAndResume()
 	{
 		Launch();
 		StartLevel();
@@ -397,7 +397,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_ButtonsBounceCoinsCountAndSoundsPlay()
+	public void ButtonsBounceCoinsCountAndSoundsPlay()
 	{
 		Launch();
 		GameObject button = Find("LB");
@@ -414,7 +414,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_FabricAnswersLogsThroughTheJavaSingleton()
+	public void FabricAnswersLogsThroughTheJavaSingleton()
 	{
 		new AnswersSharedInstanceJavaObject().Log("logCustom", new AnswersEventInstanceJavaObject("com.crashlytics.android.answers.CustomEvent", "LevelComplete"));
 		Assert.Contains("[Java] com.crashlytics.android.answers.Answers.getInstance().logCustom(new com.crashlytics.android.answers.CustomEvent(LevelComplete))", output.ToString());
